@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Assets.Scripts.Model;
+
+/// <summary>
+/// Implemented by objects that occupy one or more Fields.
+/// </summary>
+public interface Crossable
+{
+    List<Field> getFields();
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Quit menu entry; isRestart is not read here.
+/// </summary>
+public class quitButton : MonoBehaviour {
+
+	Sprite basicSrpites;
+	public Sprite hoverSprite;
+	public bool isRestart;
+
+	public void Start () {
+		basicSrpites = GetComponent<SpriteRenderer> ().sprite;
+	}
+
+	public void OnMouseOver() {
+		GetComponent<SpriteRenderer> ().sprite = hoverSprite;
+	}
+
+	public void OnMouseExit() {
+		GetComponent<SpriteRenderer> ().sprite = basicSrpites;
+	}
+
+	public void OnMouseDown() {
+		Application.Quit ();
+	}
+}
