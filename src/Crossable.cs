@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Assets.Scripts.Model;
 
 /// <summary>
 /// Implemented by objects that occupy one or more Fields.

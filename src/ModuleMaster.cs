@@ -8,6 +8,10 @@ public class ModuleMaster : MonoBehaviour {
 	static string module_keyWord = "City";
 	
 	public Dictionary<string, List<Sprite>> moduleDic = new Dictionary<string, List<Sprite>>();
+
+	void Start() {
+		lateStart (module_keyWord);
+	}
 	
 	/// <summary>
 	/// Gives each placeholder whose key is in moduleDic a random sprite from the matching list;
@@ -30,6 +34,19 @@ public class ModuleMaster : MonoBehaviour {
 		}
 	}
 	
+	/// <summary>
+	/// Keys each sprite as ModulePlaceholder.getSpriteKey_new keys a sprite name.
+	/// </summary>
 	public void createDic(string keyword){
+		foreach (Sprite s in Resources.LoadAll<Sprite>(keyword)) {
+			string key = s.name.Split ('-') [2];
+			if (s.name.Contains ("xs")) {
+				key += "xs";
+			}
+			if (!moduleDic.ContainsKey (key)) {
+				moduleDic.Add (key, new List<Sprite> ());
+			}
+			moduleDic [key].Add (s);
+		}
 	}
 }

@@ -293,7 +293,7 @@ public class PlaySound : MonoBehaviour {
 	}
 
 
-	public static void playStep(bool isLeft, Field f, bool isSelectionSound)
+	public static void playStep(bool isLeft, Field f, bool isSelectionSound = false)
 	{
 		FindObjectOfType<PlaySound> ().playStep_ (isLeft, f, isSelectionSound);
 	}
