@@ -109,6 +109,8 @@ public static class Commands
     {
         StringBuilder s = new StringBuilder();
         s.AppendLine("scene " + Util.loadedLevel() + " " + Util.loadedLevelName());
+        Camera cam = Camera.main;
+        if (cam) s.AppendLine("camera at " + cam.transform.position + " size " + cam.orthographicSize);
         foreach (Character c in UnityEngine.Object.FindObjectsOfType<Character>())
         {
             Navigator_New n = c.GetComponent<Navigator_New>();

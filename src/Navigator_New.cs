@@ -110,9 +110,9 @@ public class Navigator_New : MonoBehaviour
 
     void Update()
     {
-        if (!isAvailable() || inputBuffer == null) return;
+        if (!isAvailable()) return;
         Field step = null;
-        if (inputBuffer != currentField)
+        if (inputBuffer != null && inputBuffer != currentField)
         {
             PathData path = findPath(currentField, inputBuffer);
             if (path != null) step = path.fieldByIndex(1);
