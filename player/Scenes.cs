@@ -489,7 +489,7 @@ public static class Scenes
         obj("Debug").AddComponent<DebugLayouter>();
 
         GameObject placeholders = obj("Placeholders");
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < 3; i++)
         {
             GameObject m = obj("Module " + i, placeholders.transform, cell(20 + 4 * i, 0));
             ModulePlaceholder mp = m.AddComponent<ModulePlaceholder>();
