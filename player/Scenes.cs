@@ -43,7 +43,7 @@ public static class Scenes
 
     static AudioClip clip(string name)
     {
-        return AudioClip.Create(name, 4410, 1, 44100, false);
+        return AudioClip.Create(name, 22050, 1, 44100, false);
     }
 
     static GameObject obj(string name, Transform parent = null, Vector3 at = default(Vector3))
