@@ -22,15 +22,17 @@ public class Field : ConvertPosition
     public ModulePlaceholder modulePlaceholder;
 
     /// <summary>
-    /// The first field found on the cell, or null.
+    /// The newest field on the cell, so a module placed over a cell stands for it; null where there
+    /// is none.
     /// </summary>
     public static Field getField(Vector2 posi)
     {
+        Field found = null;
         foreach (Field f in FindObjectsOfType<Field>())
         {
-            if (f.getPosi() == posi) return f;
+            if (f.getPosi() == posi) found = f;
         }
-        return null;
+        return found;
     }
 
     public static Vector2 getOffset(int i)
