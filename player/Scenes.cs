@@ -525,6 +525,11 @@ public static class Scenes
         makeCharacter("Red", "red", cell(0, 0), 1, false);
         makeCharacter("Blue", "blue", cell(1, 0), 1, false);
         makeCharacter("Purple", "purple", cell(3, 1), 1, false);
+        Field end = GameObject.Find("Field 5,0").GetComponent<Field>();
+        end.canStay = false;
+        GameObject exitPoint = obj("ExitPoint", null, cell(4, 1));
+        exitPoint.AddComponent<ConvertPosition>();
+        exitPoint.AddComponent<CreateExitPoint>().cantStayField = end;
         ControlerInput pad = obj("Gamepad").AddComponent<ControlerInput>();
         pad.move = true;
         pad.text1 = obj("PadText1").AddComponent<TextMesh>();

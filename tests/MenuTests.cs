@@ -14,7 +14,9 @@ public class MenuTests : Play
         Assert.Null(Object.FindObjectOfType<UI_OpenMenu>());
         run("key Space", "wait 0.5");
         Assert.Null(Object.FindObjectOfType<MainMenu>());
-        run("click MenuButton", "wait 0.5", "click Continue", "wait 0.5");
+        run("click MenuButton", "click Continue", "wait 0.5");
+        Assert.NotNull(Object.FindObjectOfType<MainMenu>());
+        run("click Continue", "wait 0.5");
         Assert.Null(Object.FindObjectOfType<MainMenu>());
         Assert.NotNull(Object.FindObjectOfType<UI_OpenMenu>());
         noErrors();

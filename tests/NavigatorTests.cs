@@ -44,6 +44,15 @@ public class NavigatorTests : Play
     }
 
     [Fact]
+    public void AFieldThatCannotBeStayedOnIsLeftForItsExitPoint()
+    {
+        start(5);
+        run("click Blue", "click Field 5,0", "wait 2");
+        Assert.Equal("4,1", cell("Blue"));
+        noErrors();
+    }
+
+    [Fact]
     public void AFieldThatStopsMovementIsNotWalked()
     {
         level(1);
@@ -69,16 +78,12 @@ public class NavigatorTests : Play
     public void PairsThatCannotMergeStayAsTheyAre()
     {
         level(1);
-        run("click Blue", "click Field 0,1", "wait 1", "click Field 1,1", "wait 1");
-        run("click Yellow", "wait 0.5", "rclick Blue", "wait 2");
-        run("click White", "click Field 2,1", "wait 1.5", "rclick Blue", "wait 2");
-        Assert.Equal(new[] { "blue", "red", "white", "yellow" }, colors());
-        nav("Red").combineCommand(find<Character>("Yellow"));
-        run("wait 2");
-        Assert.Equal(new[] { "blue", "red", "white", "yellow" }, colors());
-        Assert.False(find<Character>("Red").canMerge(find<Character>("Red")));
-        Character purple = Data.createCharacter("purple", find<Field>("Field 5,0").transform.position, false, 1, null);
-        Assert.False(purple.canMerge(find<Character>("Yellow")));
+        Data.createCharacter("purple", find<Field>("Field 1,1").transform.position, false, 1, null);
+        run("click Red", "click Field 1,0", "wait 1", "click White", "click Field 2,1", "wait 1");
+        run("rclick Blue", "wait 2");
+        run("click Character(Clone)", "wait 0.5", "rclick Red", "wait 2", "rclick Yellow", "wait 2");
+        Assert.Equal(new[] { "blue", "purple", "red", "white", "yellow" }, colors());
+        Assert.True(nav("Character(Clone)").isAvailable());
         noErrors();
     }
 
