@@ -34,7 +34,7 @@ public static class Scenes
         Engine.AddScene("Pad5", pad);
     }
 
-    public static Sprite sprite(string name)
+    static Sprite sprite(string name)
     {
         Sprite s = Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), new Vector2(0.5f, 0.5f), 1);
         s.name = name;

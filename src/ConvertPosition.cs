@@ -35,10 +35,11 @@ public class ConvertPosition : MonoBehaviour
     /// </summary>
     public virtual void lateStart()
     {
-        Vector2 ab = get_A_B(transform.position - offset);
+        bool retina = Data.d != null && Data.d.isRetinaMode();
+        Vector2 ab = get_A_B((transform.position - offset) * (retina ? 0.5f : 1f));
         A_ = Mathf.RoundToInt(ab.x);
         B_ = Mathf.RoundToInt(ab.y);
-        alignPosition(Data.d != null && Data.d.isRetinaMode());
+        alignPosition(retina);
     }
 
     /// <summary>

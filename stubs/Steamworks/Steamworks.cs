@@ -84,7 +84,7 @@ namespace Steamworks
 
     public static class SteamUtils
     {
-        public static readonly uint appID = 1;
+        internal const uint appID = 1;
         public static AppId_t GetAppID() { return new AppId_t(appID); }
     }
 
