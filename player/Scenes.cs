@@ -8,7 +8,6 @@ using UnityStandardAssets.ImageEffects;
 
 public static class Scenes
 {
-    static readonly string[] colors = { "white", "red", "blue", "purple", "yellow", "orange", "green", "black" };
     const string chapters = "<Act one<#Chapter \"one\" text#<Act two<#Two(lines#" +
         "#Three#" + "#Four#" + "#Five#" + "#Six#" + "#Seven#" + "#Eight \"quoted\" then more#" + "#Nine#" + "#Ten#" + "#Eleven#" + "#Twelve#";
 
@@ -127,7 +126,7 @@ public static class Scenes
         }
 
         controllers = new List<RuntimeAnimatorController>();
-        foreach (string c in colors)
+        foreach (string c in Colorable.colorTypes)
         {
             controllers.Add(new RuntimeAnimatorController { name = c });
         }
