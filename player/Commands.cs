@@ -132,10 +132,11 @@ public static class Commands
         MainMenu menu = UnityEngine.Object.FindObjectOfType<MainMenu>();
         if (menu) s.AppendLine("menu open: " + string.Join(", ", menu.GetComponentsInChildren<Collider2D>().Select(c => c.name)));
         if (UnityEngine.Object.FindObjectOfType<ExitCredits_Button>()) s.AppendLine("credits open");
+        foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType<TextMesh>().Where(t => !string.IsNullOrEmpty(t.text))) s.AppendLine("text " + label(t) + ": " + t.text);
         foreach (AudioSource a in UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying && a.clip))
         {
             AudioLowPassFilter low = a.GetComponent<AudioLowPassFilter>();
-            s.AppendLine("sound: " + a.clip.name + " volume " + a.volume.ToString("0.##", CultureInfo.InvariantCulture) + (low ? " low-pass " + low.cutoffFrequency : ""));
+            s.AppendLine("sound: " + a.clip.name + " volume " + a.volume.ToString("0.##", CultureInfo.InvariantCulture) + " at " + a.time.ToString("0.##", CultureInfo.InvariantCulture) + " s" + (low ? " low-pass " + low.cutoffFrequency : ""));
         }
         foreach (string g in GUILayout.shown) s.AppendLine("gui: " + g);
         s.AppendLine("steam achievements: " + string.Join(", ", SteamUserStats.achieved) + "; stats: " + string.Join(", ", SteamUserStats.stats.Select(p => p.Key + "=" + p.Value)));

@@ -95,10 +95,7 @@ public static class Scenes
         art(frame, "frame");
         frame.AddComponent<LetterBox>();
 
-        defaults = prefab(obj("Default"));
-        ContainedByDefault contained = defaults.AddComponent<ContainedByDefault>();
-        contained.steamManager = steam;
-        contained.frame = frame;
+        defaults = prefab(defaultObject());
 
         textMesh = prefab(obj("TextMesh"));
         TextCutter cutter = textMesh.AddComponent<TextCutter>();
@@ -263,12 +260,20 @@ public static class Scenes
         return p;
     }
 
+    /// <summary>Keeps Steam and the frame across loads: a scene started on its own starts them.</summary>
+    static GameObject defaultObject()
+    {
+        GameObject g = obj("Default");
+        ContainedByDefault contained = g.AddComponent<ContainedByDefault>();
+        contained.steamManager = steam;
+        contained.frame = frame;
+        return g;
+    }
+
     static void startScreen()
     {
         GameObject cam = camera(new Vector3(0, 0, -1000));
-        ContainedByDefault contained = obj("Default").AddComponent<ContainedByDefault>();
-        contained.steamManager = steam;
-        contained.frame = frame;
+        defaultObject();
         playSound();
         obj("SceneLoader").AddComponent<SceneLoader>().isStartScreen = true;
 
@@ -296,13 +301,16 @@ public static class Scenes
         {
             s.color = new Color(1, 1, 1, 0);
         }
+        logo.mainMenu.color = new Color(1, 1, 1, 0);
     }
 
     static void endScreen()
     {
         camera(new Vector3(0, 0, -1000));
+        defaultObject();
         obj("AchievementUnlocker").AddComponent<AchievementUnlocker>().isEndScreen = true;
         art(obj("TheEnd"), "the end");
+        obj("DemoEnd").AddComponent<DemoEnd>();
         obj("ModuleCounter").AddComponent<ModuleCounter>();
     }
 
@@ -497,10 +505,17 @@ public static class Scenes
             mp.setup(art(visual, "City-" + (i + 1) + "a-" + (i + 1)));
             mp.rootField = field(20 + 4 * i, 0, m.transform, "Module " + i + " Root");
             field(21 + 4 * i, 0, m.transform, "Module " + i + " Second");
+            if (i == 2) field(20 + 4 * i, 1, m.transform, "Module " + i + " Negative").gameObject.AddComponent<NegativeModuleField>();
         }
         Resources.assets["City"] = new List<Object> { sprite("City-x-1-a"), sprite("City-x-1-b"), sprite("City-x-2-a") };
         EditorGrid.replaceFields_withPlaceholders(placeholders);
         obj("ModuleMaster").AddComponent<ModuleMaster>();
+        obj("DPI").AddComponent<TextMesh>().gameObject.AddComponent<DetectDPI>();
+        AudioSource track = obj("Music Track").AddComponent<AudioSource>();
+        track.clip = clip("music demo");
+        track.loop = true;
+        track.Play();
+        track.gameObject.AddComponent<PlayBackground_TEMP>().startTime = 0.25f;
 
         ScreenshotMachine machine = obj("ScreenshotMachine").AddComponent<ScreenshotMachine>();
         machine.mid = Field.getField(new Vector2(1, 2));

@@ -84,7 +84,7 @@ public class CharacterAnimator : MonoBehaviour
 
     public void  playSelectAnim(float startT, bool active)
     {
-        PlaySound.playStep(false, navigator.currentField);
+        PlaySound.playStep(false, navigator.currentField, true);
         string color = character.getColor();
         string colorUpper = Util.UppercaseFirst(color);
         string end = string.Empty;
@@ -225,7 +225,7 @@ public class CharacterAnimator : MonoBehaviour
         bool currentPushed = blocker != null;
         if (currentPushed)
         {
-            var offs_a_b = Field.getOffset(direc);
+            var offs_a_b = Field.getOffset((int)Util.mod(2 - navigator.direction, 6));
             // getOffset returns the grid offset with the axes swapped relative to
             // converGridToWorld, so y goes in first.
             Vector3 offs_world_swap = ConvertPosition.converGridToWorld(offs_a_b.y, offs_a_b.x);

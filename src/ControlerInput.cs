@@ -38,7 +38,7 @@ public class ControlerInput : MonoBehaviour {
 	/// Button mapping differs by platform; the same check is used for the combine button.
 	/// </summary>
 	public KeyCode swapButton() {
-		if (Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.OSXEditor) {
+		if (Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.OSXPlayer) {
 			return KeyCode.JoystickButton19;
 		} else {
 			return KeyCode.JoystickButton3;
@@ -46,7 +46,7 @@ public class ControlerInput : MonoBehaviour {
 	}
 
 	public KeyCode combineButton() {
-		if (Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.OSXEditor) {
+		if (Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.OSXPlayer) {
 			return KeyCode.JoystickButton17;
 		} else {
 			return KeyCode.JoystickButton1;

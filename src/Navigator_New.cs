@@ -233,19 +233,21 @@ public class Navigator_New : MonoBehaviour
         if (!isAvailable() || !other.isAvailable()) return;
         if (!currentField.next.Contains(other.currentField) || !GetComponent<Character>().canMerge(target)) return;
         direction = Field.getDirec_new(currentField, other.currentField);
+        Interactive exit = currentField.GetComponentInParent<Interactive>();
+        if (exit != null) exit.fieldExit_Start(GetComponent<Character>(), currentField);
         GetComponent<CharacterAnimator>().playCombine(target);
     }
 
     /// <summary>
-    /// A two-colour character splits onto the first free walkable neighbour; with none nothing
-    /// happens.
+    /// A two-colour character splits onto the first free walkable neighbour that no Interactive
+    /// handles; with none nothing happens.
     /// </summary>
     public void splitCommand()
     {
         if (!isAvailable() || GetComponent<Character>().colorLevel() != 2) return;
         foreach (Field f in currentField.next)
         {
-            if (!f.stopInMovementtt && f.navigatorsNew.Count == 0)
+            if (!f.stopInMovementtt && f.navigatorsNew.Count == 0 && f.GetComponentInParent<Interactive>() == null)
             {
                 GetComponent<CharacterAnimator>().playSplit(f);
                 return;

@@ -311,7 +311,7 @@ public class PlaySound : MonoBehaviour {
 		}
 		List<AudioClip> new_l = new List<AudioClip>();
 		foreach (AudioClip a in aList) {
-			if (a.name.Contains (cutPrefix)) {
+			if (a.name.EndsWith (cutPrefix)) {
 				new_l.Add (a);
 			}
 		}

@@ -16,7 +16,7 @@ public class SteamManager : MonoBehaviour
 
     private bool initialized;
 
-    void Start()
+    void Awake()
     {
         if (instance != null && instance != this)
         {

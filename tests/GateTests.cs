@@ -82,6 +82,17 @@ public class GateTests : Play
     }
 
     [Fact]
+    public void MergingAwayFromTheRemoteButtonEmptiesItAndDisconnectsTheBridge()
+    {
+        level(1);
+        run("click Yellow", "click Field 1,1", "wait 1.5", "rclick Blue", "wait 2.5");
+        Assert.Equal("2,0", cell("Character(Clone)"));
+        Assert.False(find<RemoteButton>("RemoteButton").filled);
+        Assert.False(find<RemoteBridge>("RemoteBridge").currentlyActive);
+        noErrors();
+    }
+
+    [Fact]
     public void TheSuckerColoursWhiteAndWhitensItsOwnColour()
     {
         level(1);

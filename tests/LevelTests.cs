@@ -86,6 +86,16 @@ public class LevelTests : Play
         Assert.Contains("NOREJECT", SteamUserStats.achieved);
         run("wait 1");
         Assert.Equal(0, Util.loadedLevel());
+        Assert.True(SteamUserStats.GetStat("MaxLevel", out int max) && max == 1);
+        noErrors();
+    }
+
+    [Fact]
+    public void TheEndScreenStartedAloneStoresFinishedgame()
+    {
+        start(3);
+        run("wait 0.2");
+        Assert.Contains("FINISHEDGAME", SteamUserStats.achieved);
         noErrors();
     }
 

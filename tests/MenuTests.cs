@@ -75,4 +75,14 @@ public class MenuTests : Play
         run("release O", "release LeftShift", "wait 0.1");
         Assert.Equal(0, Util.loadedLevel());
     }
+
+    [Fact]
+    public void ALevelKeyPastTheLastSceneKeepsTheScene()
+    {
+        start(5);
+        run("hold LeftShift", "hold O", "key D", "wait 0.5");
+        Assert.Equal(5, Util.loadedLevel());
+        Assert.NotNull(Commands.Find("Purple"));
+        noErrors();
+    }
 }

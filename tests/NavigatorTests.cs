@@ -102,6 +102,17 @@ public class NavigatorTests : Play
     }
 
     [Fact]
+    public void ASplitSkipsANeighbourThatAGateHandles()
+    {
+        level(1);
+        run("click Yellow", "click Field 2,1", "wait 1.5", "rclick Blue", "wait 2.5", "rclick Character(Clone)", "wait 2.5");
+        Assert.Equal(new[] { "blue", "red", "white", "yellow" }, colors());
+        Assert.Equal("3,0", cell("Character(Clone)@2"));
+        Assert.Empty(find<Field>("Field 3,-1").navigatorsNew);
+        noErrors();
+    }
+
+    [Fact]
     public void TheFifthSelectionWithNoStepBetweenQueuesMultiselection()
     {
         level(1);

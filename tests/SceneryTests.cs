@@ -87,6 +87,9 @@ public class SceneryTests : Play
         Assert.All(modules.Where(m => m.getKey() == "11"), m => Assert.StartsWith("City-x-1-", m.visual.sprite.name));
         Assert.All(modules.Where(m => m.getKey() == "22"), m => Assert.Equal("City-x-2-a", m.visual.sprite.name));
         Assert.All(modules.Where(m => m.getKey() == "33"), m => Assert.Equal("City-3a-3", m.visual.sprite.name));
+        Assert.Equal(new[] { 1, 1 }, placed.Where(m => m.getKey() == "33").Select(m => m.visual.GetComponent<ConvertPosition>().B_));
+        Assert.Equal("dpi check: 0 dpi", find<TextMesh>("DPI").text);
+        Assert.Equal(0.25f, find<AudioSource>("Music Track").time);
         noErrors();
     }
 

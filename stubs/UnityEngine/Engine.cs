@@ -54,8 +54,14 @@ namespace UnityEngine
             Input.clear();
         }
 
+        /// <summary>A scene not in the build is logged as Unity logs it, and the current one stays.</summary>
         public static void Load(int index)
         {
+            if (index < 0 || index >= scenes.Count)
+            {
+                Debug.LogError("Scene with build index " + index + " couldn't be loaded because it has not been added to the build settings.");
+                return;
+            }
             foreach (GameObject g in liveObjects().Where(g => !g.transform.root.gameObject.keep).ToList()) destroyNow(g);
             activeScene = index;
             loading.Clear();
@@ -254,7 +260,11 @@ namespace UnityEngine
                 serialiserDefaults((Component)pair.Value);
             }
             root.transform.position = source.transform.position;
-            foreach (MonoBehaviour m in root.GetComponentsInChildren<MonoBehaviour>()) startPending.Add(m);
+            foreach (MonoBehaviour m in root.GetComponentsInChildren<MonoBehaviour>())
+            {
+                startPending.Add(m);
+                send(m, "Awake");
+            }
             return (T)map[original];
         }
 
