@@ -9,10 +9,9 @@ public class CreateExitPoint : MonoBehaviour
         ConvertPosition cp = gameObject.GetComponent<ConvertPosition>();
         f = Field.getField(cp.getPosi());
 
-        // Throws if cantStayField is unassigned; f may still be null here.
-        cantStayField.exitIfCantStay.Add(f);
-
         if (f != null) {
+            // Throws if cantStayField is unassigned.
+            cantStayField.exitIfCantStay.Add(f);
             foreach (var neb in f.next) {
                 if (neb.canStay) {
                     f.exitIfCantStay.Add(neb);

@@ -81,6 +81,7 @@ public class ExitCredits_Button : MonoBehaviour {
 		Util.fade_ (title, 0f, .2f);
 		Util.fade_ (startButton, 0f, .2f);
 		yield return new WaitForSeconds (.4f);
+		if (clicked) yield break;
 		fade_credits (1f, .4f);
 		// Blocks the start button hidden behind the credits until the exit click.
 		startButton.GetComponent<BoxCollider2D> ().enabled = false;

@@ -28,7 +28,7 @@ public class UI_Button : MonoBehaviour {
 		basicSprite = GetComponent<Image> ().sprite;
 	}
 
-	public void OnMouseOver() {
+	public void OnMouseEnter() {
 		if (!ready || isInvisible()) {
 			return;
 		}

@@ -145,9 +145,9 @@ public class spriteRenderAdapter : MonoBehaviour {
 		}else if(blur != null){
 			return blur.fade;
 		}else if(targetTransform != null){
-			// Gives progress from the current position. Divides by zero if start and end are the
-			// same.
-			return 1-Vector3.Distance(targetTransform.anchoredPosition, endPosi)/Vector3.Distance(startPosi, endPosi);
+			// Gives progress from the current position; a tween whose start is its end counts as
+			// just begun.
+			return startPosi == endPosi ? 0 : 1-Vector3.Distance(targetTransform.anchoredPosition, endPosi)/Vector3.Distance(startPosi, endPosi);
 		}else if(audioSource != null){
 			return audioSource.volume;
         }

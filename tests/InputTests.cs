@@ -26,6 +26,15 @@ public class InputTests : Play
     }
 
     [Fact]
+    public void AMacPlayerSwapsWithItsOwnPadButton()
+    {
+        Application.platform = RuntimePlatform.OSXPlayer;
+        start(5);
+        run("wait 0.5", "key JoystickButton19", "wait 0.5");
+        Assert.Equal(nav("Blue"), Data.d.currentlySelected);
+    }
+
+    [Fact]
     public void ATouchDragSplitsTheSelectedCharacterOrCombinesWithTheOneDraggedOnto()
     {
         Application.platform = RuntimePlatform.Android;

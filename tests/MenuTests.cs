@@ -12,6 +12,8 @@ public class MenuTests : Play
         run("key Escape", "wait 0.5");
         Assert.NotNull(Object.FindObjectOfType<MainMenu>());
         Assert.Null(Object.FindObjectOfType<UI_OpenMenu>());
+        run("hold mouse Continue", "wait 0.3", "release mouse");
+        Assert.Single(Object.FindObjectsOfType<AudioSource>(), a => a.clip.name.StartsWith("Interface hover"));
         run("key Space", "wait 0.5");
         Assert.Null(Object.FindObjectOfType<MainMenu>());
         run("click MenuButton", "click Continue", "wait 0.5");

@@ -49,6 +49,8 @@ public class StartScreenTests : Play
         Assert.Equal(1f, find<SpriteRenderer>("Title##1").color.a);
         Assert.True(find<BoxCollider2D>("StartButton").enabled);
         Assert.Equal(1f, find<UnityEngine.UI.Image>("StartMenuButton").color.a);
+        run("click StartMenuButton", "wait 0.5", "click StartCredits", "wait 0.1", "click CreditsExit", "wait 1");
+        Assert.True(find<BoxCollider2D>("StartButton").enabled);
         noErrors();
     }
 }
