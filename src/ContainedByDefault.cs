@@ -32,7 +32,7 @@ public class ContainedByDefault : MonoBehaviour {
 
     public static void setupBlurCam() {
         Camera orig = Data.mainCam();
-        Camera backgroundBlur = Instantiate(orig) as Camera;
+        Camera backgroundBlur = Instantiate(orig);
         string layerName = "OverBlur";
         // Clone renders only the OverBlur layer on top of the main camera without clearing it.
         backgroundBlur.cullingMask = 1 << LayerMask.NameToLayer(layerName);

@@ -87,7 +87,7 @@ public class Data : MonoBehaviour, StatRequester {
     
 
     public static Character createCharacter(string color, Vector3 position, bool selected, int direc, Field destination) {
-        Character character = Instantiate(d.character) as Character;
+        Character character = Instantiate(d.character);
         Navigator_New navi = character.GetComponentInChildren<Navigator_New>();
 
         character.initialColor = color;
@@ -150,7 +150,7 @@ public class Data : MonoBehaviour, StatRequester {
 
         //create children
         if (FindObjectOfType<SteamManager>() == null && !steamFailed) {
-            SteamStatsAndAchievements steam = Instantiate(steamManager) as SteamStatsAndAchievements;
+            SteamStatsAndAchievements steam = Instantiate(steamManager);
 
             DontDestroyOnLoad(steam.gameObject);
             SteamStatsAndAchievements.requestStats(this);
@@ -168,10 +168,10 @@ public class Data : MonoBehaviour, StatRequester {
 
         Camera.main.gameObject.AddComponent<PreRenderList>();
 
-        var ins = Instantiate(mainMenuClosed) as GameObject;
+        var ins = Instantiate(mainMenuClosed);
         ins.transform.position = Vector3.zero;
 
-        var card = Instantiate(tilteCardPrefab) as TitleCard;
+        var card = Instantiate(tilteCardPrefab);
         card.lateStart();
 
         Application.targetFrameRate = 60;
@@ -308,7 +308,7 @@ public class Data : MonoBehaviour, StatRequester {
     }
 
     public void handleRightMouse() {
-        RaycastHit2D h = Physics2D.Raycast((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
+        RaycastHit2D h = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
         if (h.collider != null) {
 
             RightClickable rc = h.collider.gameObject.GetComponent<RightClickable>();

@@ -61,7 +61,7 @@ public class MainMenu : MonoBehaviour {
 
 			// Each image starts at dontFade's anchor and slides back to its own position as it
 			// fades in.
-			Vector3 newPos = (Vector3) image.GetComponent<RectTransform> ().anchoredPosition;
+			Vector3 newPos = image.GetComponent<RectTransform> ().anchoredPosition;
 
 			image.GetComponent<RectTransform> ().anchoredPosition = dontFade.GetComponent<RectTransform> ().anchoredPosition;
 			Util.fade_ (image.GetComponent<RectTransform>(), newPos, t_fade);
@@ -77,7 +77,7 @@ public class MainMenu : MonoBehaviour {
 		}
 
 		if (useTitlecards) {
-			GameObject text = (GameObject)Instantiate (Data.d.textMeshPrefab);
+			GameObject text = Instantiate (Data.d.textMeshPrefab);
 			textMeshController = text.GetComponent<TextMeshController> ();
 			textMeshController.transform.parent = transform;
 			textMeshController.transform.localPosition = new Vector3 (0f, 0f, 0f);
@@ -164,7 +164,7 @@ public class MainMenu : MonoBehaviour {
 				continue;
 			}
 			Util.fade_ (image, 0f, t_fade);
-			Util.fade_ (image.GetComponent<RectTransform> (), (Vector3)dontFade.GetComponent<RectTransform> ().anchoredPosition, t_fade);
+			Util.fade_ (image.GetComponent<RectTransform> (), dontFade.GetComponent<RectTransform> ().anchoredPosition, t_fade);
 		}
 
 		if (useTitlecards && !isLevelReset) {
@@ -186,7 +186,7 @@ public class MainMenu : MonoBehaviour {
 
 
 		if (showEnableButton) {
-			GameObject newClosed = (GameObject)Instantiate (closedMenu);
+			GameObject newClosed = Instantiate (closedMenu);
 			newClosed.transform.position = Vector3.zero;
 			newClosed.GetComponentInChildren<UI_OpenMenu> ().mainMenu = mainMenuPrefab;
 		}

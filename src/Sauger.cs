@@ -41,7 +41,7 @@ public class Sauger : Colorable {
         // fieldEnter_End.
         inAnimation = true;
         String c_col = c1.getColor();
-        float c_direc = (float)c1.GetComponent<Navigator_New>().direction;
+        int c_direc = c1.GetComponent<Navigator_New>().direction;
         // Prefer the field the character was heading to; fall back to where it stands.
         Field f  = c1.GetComponent<Navigator_New>().targetField;
         if (f == null) {
@@ -60,7 +60,6 @@ public class Sauger : Colorable {
         SynchAnimation.deleteChars.Add(new charDeleteObject(c1.gameObject));
         //OldSauger
         String cColor_Letter = Util.UppercaseFirst(getColor());
-        int charDirec = (int)c_direc;
 
         if (oldSucker) {
             foreach (Animator a in GetComponentsInChildren<Animator>()) {
@@ -70,7 +69,7 @@ public class Sauger : Colorable {
 
         //Neuer Sauger
         else {
-            String animName = cColor_Letter + " Sucker " + direction + "_" + charDirec + addToAnimName;
+            String animName = cColor_Letter + " Sucker " + direction + "_" + c_direc + addToAnimName;
             print(animName);
             SynchAnimation.playAnim_Synched(animator, animName, 1f, direction, null, 0);
         }
@@ -84,7 +83,7 @@ public class Sauger : Colorable {
 
         // The replacement is queued after 1.5 s at the saved field, keeping the input's direction
         // and buffered destination.
-        SynchAnimation.createChars.Add(new charCreateObject(col, (int)(c_direc), true, c_posi,destinationBuffer));
+        SynchAnimation.createChars.Add(new charCreateObject(col, c_direc, true, c_posi,destinationBuffer));
 
         //Old Sauger
         if (oldSucker) {

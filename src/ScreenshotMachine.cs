@@ -38,7 +38,7 @@ public class ScreenshotMachine : MonoBehaviour
 						string edgeCol = task [1];
 
 						for (int dMid=1; dMid<7; dMid++) {
-								GameObject dummy = (GameObject)Object.Instantiate (GameObject.Find (getStanding (midCol, dMid)));
+								GameObject dummy = Object.Instantiate (GameObject.Find (getStanding (midCol, dMid)));
 								// The -50 z offset puts copies in front of the fields.
 								dummy.transform.position = mid.transform.position + new Vector3 (0, 0, -50);
 
@@ -49,7 +49,7 @@ public class ScreenshotMachine : MonoBehaviour
 										// in the scene; returns null otherwise.
 										GameObject master = GameObject.Find (getSitting (edgeCol, dEdge));
 										foreach (Field f in outter) {
-												GameObject dummy2 = (GameObject)Object.Instantiate (master);
+												GameObject dummy2 = Object.Instantiate (master);
 												dummy2.transform.position = f.transform.position + new Vector3 (0, 0, -50);
 												delete.Add (dummy2);
 										}

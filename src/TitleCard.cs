@@ -55,7 +55,7 @@ public class TitleCard : MonoBehaviour {
 	public void lateStart(){
 		print (Data.d == null);
 		print (Data.d.textMeshPrefab == null);
-		GameObject container = (GameObject) GameObject.Instantiate(Data.d.textMeshPrefab);
+		GameObject container = GameObject.Instantiate(Data.d.textMeshPrefab);
 		textMeshController = container.GetComponent<TextMeshController>();
 		textMeshController.setAlpha(0);
 		foreach(ShowAfterTitleCard show in GameObject.FindObjectsOfType<ShowAfterTitleCard>()){

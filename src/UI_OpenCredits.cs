@@ -9,7 +9,7 @@ public class UI_OpenCredits : MonoBehaviour, UI_Action {
 	/// menu closes.
 	/// </summary>
 	public void trigger() {
-		GameObject newMenu = (GameObject)Instantiate (credit_prefab);
+		GameObject newMenu = Instantiate (credit_prefab);
 		ExitCredits_Button ec = newMenu.GetComponentInChildren<ExitCredits_Button> ();
 
 		MainMenu objMenu = FindObjectOfType<MainMenu>();
