@@ -119,8 +119,6 @@ public class Boat : Interactive, Crossable
         {
             FindObjectOfType<SoundDisplay>().animPlayed();
         }
-        // Fetched but not used below.
-        Navigator_New n = c.GetComponentInChildren<Navigator_New>();
         c.gameObject.GetComponentInChildren<CharacterAnimator>().playReject();
 
         if(wrongSide && wrongColor)

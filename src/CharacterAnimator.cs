@@ -129,7 +129,6 @@ public class CharacterAnimator : MonoBehaviour
 
     public float playMove(bool skipBeginning, bool adjustZ)
     {
-        Navigator_New blocker = null;
         Vector3 transOffset = Vector3.zero;
         if (navigator.targetField && navigator.targetField.modulePlaceholder)
         {
@@ -261,7 +260,6 @@ public class CharacterAnimator : MonoBehaviour
     {
         string positionKey = "heigthTransition";
         yield return new WaitForSeconds(delay);
-        Animator animator = GetComponentInChildren<Animator>();
         float from_h = navigator.currentField.heigth;
         float to_h = navigator.targetField.heigth;
 

@@ -24,11 +24,6 @@ public class ControlerInput : MonoBehaviour {
 		if (selectThis) {
 			selectThis.select (true);
 		}
-		Vector3 a = ConvertPosition.def_A;
-		Vector3 b = ConvertPosition.def_B;
-
-		Vector3 diff = b - a;
-
 		// One angle in radians per grid direction index 0..5; the stick angle is matched against
 		// these.
 		angles = new List<float> {.4f, 6f, 5.1f, 3.6f, 2.8f, 1.6f};

@@ -6,7 +6,6 @@ public class EditorGrid : MonoBehaviour
 {
 	public void Start()
 	{
-		List<Transform> l = new List<Transform> ();
 	}
 
 

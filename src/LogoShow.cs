@@ -56,7 +56,6 @@ public class LogoShow : MonoBehaviour, StatRequester
 
     public IEnumerator go()
     {
-        float black_medium = 0.5f;
         startButton.GetComponent<BoxCollider2D>().enabled = false;
         black.color = Color.white;
 

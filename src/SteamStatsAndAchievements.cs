@@ -92,8 +92,7 @@ public class SteamStatsAndAchievements : MonoBehaviour {
                 m_bRequestedStats = true;
                 return;
             }
-            bool b = SteamUserStats.RequestCurrentStats();//have Steam load our stats
-            m_bRequestedStats = b;
+            m_bRequestedStats = SteamUserStats.RequestCurrentStats();//have Steam load our stats
         }
 
         //at this time, if we've received valid stats from Steam, go over anything we need to do, either caused by an outstanding achievement or due to user request

@@ -71,10 +71,6 @@ public class TextMeshController : MonoBehaviour
     {
         string res = string.Empty;
         bool comment = false;
-        bool first = true;
-        string alignLeft = "<align=left>";
-        string alignRight = "<align=right>";
-        string endAlign = "</align>";
         bool commentStart = false;
         bool doNotAdd = false;
         foreach (char x in s.ToCharArray())

@@ -17,10 +17,6 @@ public class TitleCardButton : MonoBehaviour
     void Update()
     {
         t_Start += Time.deltaTime;
-
-        Sprite s = this.gameObject.GetComponent<SpriteRenderer>().sprite;
-
-        float vel = 10f;
     }
 
     /// <summary>

@@ -30,10 +30,9 @@ public class Torch : Button
         }
         // Assumes the exit field has at least one next field; an empty list throws.
         Field next = this.myField.next[0];
-        int direc_ = Field.getDirec_new(this.myField, next);
-        this.direc = direc_;
+        this.direc = Field.getDirec_new(this.myField, next);
 
-        string anim = "exit_idle_" + direc_;
+        string anim = "exit_idle_" + this.direc;
         x.Play(anim);
 
         // The exit sprite replaces the field's own sprite, and its collider is turned off so
@@ -196,9 +195,7 @@ public class Torch : Button
         }
         
 
-        float t = 0f;
         float tmax = 3f;
-        float dt = 0.02f;
 
         PlaySound.playSound(PlaySound.SoundName.start_fly);
 
