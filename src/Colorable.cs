@@ -133,8 +133,8 @@ public class Colorable : Interactive
 
     public static int indexOfColor(string col)
     {
-        for (int i = 0; i < 8; i++)
-        {// 2^3
+        for (int i = 0; i < Colorable.colorTypes.Length; i++)
+        {
             if (Colorable.colorTypes[i].Equals(col))
             {
                 return i;
@@ -190,8 +190,8 @@ public class Colorable : Interactive
     /// </summary>
     public static string colorFromMaterial(Material m)
     {
-        for (int i = 0; i < 8; i++)
-        {// 2^3
+        for (int i = 0; i < Colorable.colorTypes.Length; i++)
+        {
             if (m.name.Contains(Colorable.colorTypes[i]))
             {
                 return Colorable.colorTypes[i];

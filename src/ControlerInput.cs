@@ -116,7 +116,7 @@ public class ControlerInput : MonoBehaviour {
 			if (nav.targetField != null && move) {
 				navField = nav.targetField;
 			}
-			Navigator_New newComcombineTarget = null;
+			Navigator_New newCombineTarget = null;
 			bool breakafter = false;
 			// Once the current target is seen, later candidates are skipped and the target is
 			// kept; otherwise the last mergeable neighbour other than nav wins.
@@ -132,13 +132,13 @@ public class ControlerInput : MonoBehaviour {
 						continue;
 					}
 					if (nn != nav) {
-						newComcombineTarget = nn;
+						newCombineTarget = nn;
 					}
 				}
 			}
 
 			if (!breakafter) {
-				lastCombineTarget = newComcombineTarget;
+				lastCombineTarget = newCombineTarget;
 			}
 
 			// The notice object is created once and reused, then destroyed when no target remains.
@@ -158,11 +158,11 @@ public class ControlerInput : MonoBehaviour {
 			foreach (Field g in navField.next) {
 				// Converts the field direction into the index space of angles, e.g. direction 3
 				// gives mod(2-3,6) = 5.
-				int cdd = (int)Util.mod (2 - Field.getDirec_new (navField, g), 6);
+				int angleIndex = (int)Util.mod (2 - Field.getDirec_new (navField, g), 6);
 				if (g.navigatorsNew.Count > 0) {
-					validAndNavDirections.Add (cdd);
+					validAndNavDirections.Add (angleIndex);
 				}
-				validDirections.Add (cdd);
+				validDirections.Add (angleIndex);
 				
 			}
 			// Resets every sprite tint each frame so only this frame's highlight stays visible.

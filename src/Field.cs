@@ -72,7 +72,7 @@ public class Field : ConvertPosition
     public void setNeighbours()
     {
         next = new List<Field>();
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < offsets.Length; i++)
         {
             Field f = getField(getPosi() + getOffset(i));
             if (f != null && f != this) next.Add(f);

@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class LoadLevelButton : MonoBehaviour {
 
-	Sprite basicSrpites;
+	Sprite basicSprite;
 	public Sprite hoverSprite;
 	public bool isRestart;
 
 	public void Start () {
-		basicSrpites = GetComponent<SpriteRenderer> ().sprite;
+		basicSprite = GetComponent<SpriteRenderer> ().sprite;
 	}
 
 	public void OnMouseOver() {
@@ -15,7 +15,7 @@ public class LoadLevelButton : MonoBehaviour {
 	}
 
 	public void OnMouseExit() {
-		GetComponent<SpriteRenderer> ().sprite = basicSrpites;
+		GetComponent<SpriteRenderer> ().sprite = basicSprite;
 	}
 
 	public void OnMouseDown() {

@@ -20,12 +20,12 @@ public class Torch : Button
 
     public void setupVisual()
     {
-        Animator x = this.GetComponent<Animator>();
+        Animator animator = this.GetComponent<Animator>();
         this.myField = Field.getField(this.GetComponent<ConvertPosition>().getPosi());
         if (this.myField == null)
         {
             print("no field found");
-            x.enabled = false;
+            animator.enabled = false;
             return;
         }
         // Assumes the exit field has at least one next field; an empty list throws.
@@ -33,7 +33,7 @@ public class Torch : Button
         this.direc = Field.getDirec_new(this.myField, next);
 
         string anim = "exit_idle_" + this.direc;
-        x.Play(anim);
+        animator.Play(anim);
 
         // The exit sprite replaces the field's own sprite, and its collider is turned off so
         // clicks reach what is under it.

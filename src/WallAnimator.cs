@@ -29,10 +29,9 @@ public class WallAnimator : MonoBehaviour
 
     public void playIdle()
     {
-        string Color = color;
-        string COLOR = Util.UppercaseFirst(Color);
-        string animTop = COLOR + " Wall Idle T" + direc;
-        string animBot = COLOR + " Wall Idle B" + direc;
+        string colorUpper = Util.UppercaseFirst(color);
+        string animTop = colorUpper + " Wall Idle T" + direc;
+        string animBot = colorUpper + " Wall Idle B" + direc;
         topLayer.GetComponent<Animator>().Play(animTop, 0, 0f);
         botLayer.GetComponent<Animator>().Play(animBot, 0, 0f);
     }
@@ -45,10 +44,9 @@ public class WallAnimator : MonoBehaviour
     public IEnumerator playBlock_()
     {
         PlaySound.playSound(PlaySound.SoundName.wall);
-        string Color = color;
-        string COLOR = Util.UppercaseFirst(Color);
-        string animTop = COLOR + "WallBlock_" + direc + "_T";
-        string animBot = COLOR + "WallBlock_" + direc + "_B";
+        string colorUpper = Util.UppercaseFirst(color);
+        string animTop = colorUpper + "WallBlock_" + direc + "_T";
+        string animBot = colorUpper + "WallBlock_" + direc + "_B";
         print(animTop);
         print(animBot);
         topLayer.GetComponent<Animator>().Play(animTop, 0, 0f);

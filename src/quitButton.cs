@@ -5,12 +5,12 @@ using UnityEngine;
 /// </summary>
 public class quitButton : MonoBehaviour {
 
-	Sprite basicSrpites;
+	Sprite basicSprite;
 	public Sprite hoverSprite;
 	public bool isRestart;
 
 	public void Start () {
-		basicSrpites = GetComponent<SpriteRenderer> ().sprite;
+		basicSprite = GetComponent<SpriteRenderer> ().sprite;
 	}
 
 	public void OnMouseOver() {
@@ -18,7 +18,7 @@ public class quitButton : MonoBehaviour {
 	}
 
 	public void OnMouseExit() {
-		GetComponent<SpriteRenderer> ().sprite = basicSrpites;
+		GetComponent<SpriteRenderer> ().sprite = basicSprite;
 	}
 
 	public void OnMouseDown() {

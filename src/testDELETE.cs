@@ -12,8 +12,8 @@ public class testDELETE : MonoBehaviour {
     {
         // Searches the whole scene every frame and sets "Block" on every Animator found, including
         // newly spawned ones.
-        Animator[] trs = GameObject.FindObjectsOfType<Animator>();
-        foreach (Animator a in trs) {
+        Animator[] animators = GameObject.FindObjectsOfType<Animator>();
+        foreach (Animator a in animators) {
             a.SetBool("Block", true);
         }
     }

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The hex grid, the random numbers and the fades the jobs stand on.</summary>
+/// <summary>The hex grid, the random numbers and the fades the game stands on.</summary>
 public class GridTests : Play
 {
     [Fact]
